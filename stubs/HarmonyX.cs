@@ -76,12 +76,16 @@ public class Harmony
         {
             bool prefix = method.IsDefined(typeof(HarmonyPrefix)) || method.Name == "Prefix";
             bool postfix = method.IsDefined(typeof(HarmonyPostfix));
+            if (!prefix && !postfix)
+            {
+                continue;
+            }
             var targets = method.GetCustomAttributes<HarmonyPatch>().ToArray();
             if (targets.Length == 0)
             {
                 targets = type.GetCustomAttributes<HarmonyPatch>().ToArray();
             }
-            foreach (var target in targets.Where(target => (prefix || postfix) && target.DeclaringType != null))
+            foreach (var target in targets.Where(target => target.DeclaringType != null))
             {
                 var original = Lib::HarmonyLib.AccessTools.Method(target.DeclaringType, target.MethodName, target.ArgumentTypes);
                 var patch = new Lib::HarmonyLib.HarmonyMethod(method);
