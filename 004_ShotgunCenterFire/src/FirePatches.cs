@@ -15,10 +15,10 @@ class FirePatches
 
     [HarmonyPatch(typeof(Shotgun), nameof(Shotgun.Fire))]
     [HarmonyPrefix]
-    private static void ShotgunFire(Gear.Shotgun __instance)
+    private static void ShotgunFire(Shotgun __instance)
     {
-        muzzleAlign = ((ItemEquippable)__instance).MuzzleAlign;
-        owner = ((Item)__instance).Owner;
+        muzzleAlign = __instance.MuzzleAlign;
+        owner = __instance.Owner;
     }
 
     [HarmonyPatch(typeof(Weapon), nameof(Weapon.CastWeaponRay),
