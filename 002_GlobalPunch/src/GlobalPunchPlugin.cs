@@ -12,8 +12,7 @@ namespace GlobalPunch
 
         public override void Load()
         {
-            Harmony harmony = new Harmony("dev.fendavex.gtfo.GlobalPunch");
-            harmony.PatchAll();
+            new Harmony("dev.fendavex.gtfo.GlobalPunch").PatchAll();
         }
 
         /// <summary>
