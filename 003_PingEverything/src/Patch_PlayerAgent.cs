@@ -55,7 +55,7 @@ static class Patch_PlayerAgent
                 // gate when extdelay is more than 3 seconds in the future. For example, a
                 // Clock.Time that moved backwards from 100 to 10 leaves extdelay at 100.5, and
                 // that would otherwise block pings for about 90 seconds.
-                if (!didPing && ((Clock.Time > extdelay || extdelay - Clock.Time > 3f)))
+                if (Clock.Time > extdelay || extdelay - Clock.Time > 3f)
                 {
                     if (Physics.Raycast(__instance.CamPos, __instance.FPSCamera.Forward, out rayHit, 11f, LayerManager.MASK_BULLETWEAPON_RAY, QueryTriggerInteraction.Ignore))
                     {
@@ -118,7 +118,7 @@ static class Patch_PlayerAgent
                         // Destroy below never removes a component the game placed there.
                         if (!hadpingtarget)
                         {
-                            var target = gameObject.AddComponent<PlayerPingTarget>();
+                            gameObject.AddComponent<PlayerPingTarget>();
                             __instance.m_pingTarget = gameObject.GetComponent<iPlayerPingTarget>();
                             __instance.m_pingPos = rayHit.point;
                             if (__instance.m_pingTarget != null &&
