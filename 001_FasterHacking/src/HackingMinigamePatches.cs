@@ -10,8 +10,8 @@ namespace FasterHacking
         [HarmonyPostfix]
         private static void OnHackingMinigameHit(HackingMinigame_TimingGrid __instance)
         {
-            // Postfix, so this replaces whatever pause SetPuzzleLevel set; the pause now ends 0.1
-            // s after the current clock time.
+            // Postfix, so this replaces whatever pause SetPuzzleLevel set; the pause now ends
+            // 0.1 s after the current clock time.
             __instance.GamePauseTimer = Clock.Time + 0.1f;
         }
 

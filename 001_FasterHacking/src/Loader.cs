@@ -23,12 +23,12 @@ namespace FasterHacking
 
         public override void Load()
         {
-            Logger = base.Log;
-            base.Log.LogMessage("Loading FasterHacking");
+            Logger = Log;
+            Log.LogMessage("Loading FasterHacking");
             // Applies only the attributed methods in HackingMinigamePatches, under the Harmony ID
             // MODNAME.
             new Harmony(MODNAME).PatchAll(typeof(HackingMinigamePatches));
-            base.Log.LogMessage("Loaded FasterHacking");
+            Log.LogMessage("Loaded FasterHacking");
         }
     }
 }
