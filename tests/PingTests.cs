@@ -4,6 +4,7 @@ using Player;
 using PingEverything;
 using UnityEngine;
 using Xunit;
+using static Tests.Host;
 
 namespace Tests;
 
@@ -24,14 +25,6 @@ public class PingTests
         GuiManager.CrosshairLayer = new();
         Patch_PlayerAgent.extdelay = 0f;
         Clock.Time = 100f;
-    }
-
-    private static GameObject Thing(string name, Vector3 position, int layer = 0)
-    {
-        var thing = new GameObject(name) { layer = layer };
-        thing.transform.position = position;
-        thing.AddComponent<Collider>();
-        return thing;
     }
 
     private static GameObject Scout(string name, Vector3 position, ES_StateEnum state)

@@ -66,9 +66,7 @@ public class PluginTests
     {
         var owner = new PlayerAgent();
         owner.FPSCamera.Position = new Vector3(0f, 1.6f, 0f);
-        var target = new GameObject("Target");
-        target.transform.position = new Vector3(0f, 1.6f, 15f);
-        target.AddComponent<Collider>().radius = 0.2f;
+        Host.Thing("Target", new Vector3(0f, 1.6f, 15f)).GetComponent<Collider>().radius = 0.2f;
         var muzzle = new GameObject("Muzzle").transform;
         muzzle.position = new Vector3(0.3f, 1.3f, 0.5f);
         var shotgun = new Shotgun { Owner = owner, MuzzleAlign = muzzle };
@@ -93,6 +91,14 @@ internal static class Host
             plugin.Load();
         }
     });
+
+    public static GameObject Thing(string name, Vector3 position, int layer = 0)
+    {
+        var thing = new GameObject(name) { layer = layer };
+        thing.transform.position = position;
+        thing.AddComponent<Collider>();
+        return thing;
+    }
 
     public static string Capture(Action action)
     {
